@@ -1,0 +1,49 @@
+using System;
+using UnityEngine;
+using TapTap.Login;
+using TapTap.Common;
+
+public class TapAwake : MonoBehaviour
+{
+    void Awake()
+    {
+        Debug.Log(Application.identifier);
+        TapLogin.Init("YOUR_TAPTAP_CLIENT_ID");
+        beforeLogin();
+    }
+
+    async void beforeLogin()
+    {
+        try
+        {
+            AccessToken token = await TapLogin.Login();
+            Debug.Log("TapTap 登录成功");
+        }
+        catch (Exception e)
+        {
+            // Only TapException errors are logged; code 80002 means the user cancelled.
+            TapException uhError = e as TapException;
+            if (uhError != null)
+            {
+                Debug.Log(string.Format("encounter exception:{0} message:{1}", uhError.code, uhError.message));
+                if (uhError.code == 80002)
+                {
+                    Debug.Log("登录取消");
+                }
+            }
+        }
+        // Runs even when login failed, so the profile fetch can also throw inside this async void
+        // method.
+        Profile profile = await TapLogin.FetchProfile();
+        Debug.Log("TapTap 登录成功 profile: " + profile.ToJson());
+    }
+
+    void Start()
+    {
+        
+    }
+        void Update()
+    {
+
+    }
+}
