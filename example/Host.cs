@@ -86,10 +86,10 @@ public static class Host
         Typed(gm, game.text, "IntroText", "Sort the falling waste into the right bin.");
         Button("Next", game.text, game.clikedNext);
         game.plane = Make("Cover", null, 0, false).transform;
-        game.plane.gameObject.AddComponent<Image>();
+        game.plane.gameObject.AddComponent<Image>().sprite = Art("cover");
         game.plane.gameObject.AddComponent<gradualchange>();
         game.instruction = Make("Help", null, 0, false).transform;
-        game.instruction.gameObject.AddComponent<Text>().text = "Keys 1-4 or the bins switch bins; arrows or Left/Right move.";
+        game.instruction.gameObject.AddComponent<Text>().text = "Keys 1-4, the arrows or the bins switch bins; the axis or Left/Right move.";
         Button("Hide", game.instruction, game.clikedInstructionHide);
         Button("Start", null, game.clikedStart);
         Button("Instruction", null, game.clikedInstruction);

@@ -21,11 +21,7 @@ namespace TapTap.Common
 
 namespace TapTap.Login
 {
-    public class AccessToken
-    {
-        public string kid;
-        public string accessToken;
-    }
+    public class AccessToken { }
 
     public class Profile
     {
@@ -39,12 +35,11 @@ namespace TapTap.Login
 
     public static class TapLogin
     {
-        static string clientId;
         static Profile profile;
 
         public static void Init(string clientId)
         {
-            TapLogin.clientId = clientId;
+            // Nothing to set up: there is no TapTap server to register this client with.
         }
 
         // TAPTAP_LOGIN=cancel stands for the user cancelling the sign-in.
@@ -56,7 +51,7 @@ namespace TapTap.Login
                 return Task.FromException<AccessToken>(new TapException(80002, "login cancelled"));
             }
             profile = new Profile { name = Environment.UserName };
-            return Task.FromResult(new AccessToken { kid = clientId, accessToken = Guid.NewGuid().ToString("N") });
+            return Task.FromResult(new AccessToken());
         }
 
         public static Task<Profile> FetchProfile()

@@ -254,9 +254,9 @@ public class Component : Object
 
 public class Transform : Component
 {
-    public Transform parent;
+    internal Transform parent;
     internal List<Transform> children = new();
-    public Vector3 localPosition;
+    internal Vector3 localPosition;
 
     public Vector3 position
     {
@@ -314,7 +314,7 @@ public class MonoBehaviour : Component
 
 public class WaitForSeconds
 {
-    public float seconds;
+    internal float seconds;
 
     public WaitForSeconds(float seconds)
     {
