@@ -50,8 +50,6 @@ public class Engine : SynchronizationContext
         if (next >= 0)
         {
             roots.Clear();
-            routines.Clear();
-            touching.Clear();
             scene = next;
             next = -1;
             scenes[scene]();
