@@ -31,9 +31,9 @@ public class TapAwake : MonoBehaviour
                     Debug.Log("登录取消");
                 }
             }
+            return;
         }
-        // Runs even when login failed, so the profile fetch can also throw inside this async void
-        // method.
+        // Runs only when login succeeded.
         Profile profile = await TapLogin.FetchProfile();
         Debug.Log("TapTap 登录成功 profile: " + profile.ToJson());
     }

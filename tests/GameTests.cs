@@ -104,7 +104,7 @@ public class GameTests
         Console.SetOut(console);
         Assert.Contains("TapTap 登录成功 profile: {\"name\":\"" + Environment.UserName + "\"}", signedIn.ToString());
         Assert.Contains("登录取消", cancelled.ToString());
-        Assert.Contains("TapException: nobody is signed in", cancelled.ToString());
+        Assert.DoesNotContain("nobody is signed in", cancelled.ToString());
     }
 
     [Fact]
