@@ -8,7 +8,7 @@ public class AudioController : MonoBehaviour
     /// Static so the mute choice carries across scene loads; Start reapplies it to this scene's
     /// sources and button sprite.
     /// </summary>
-    private static bool isPlayer = true;
+    private static bool isSoundOn = true;
     public List<Transform> AudioPlayers;
     public Button audiocontrol;
     public Sprite on;
@@ -16,7 +16,7 @@ public class AudioController : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        if (isPlayer)
+        if (isSoundOn)
         {
             foreach (Transform P in AudioPlayers)
             {
@@ -40,13 +40,13 @@ public class AudioController : MonoBehaviour
     /// </summary>
     public void clickedAudio()
     {
-        if (isPlayer)
+        if (isSoundOn)
         {
             audiocontrol.image.sprite = off;
             foreach (Transform P in AudioPlayers)
             {
                 P.GetComponent<AudioSource>().volume = 0;
-                isPlayer = false;
+                isSoundOn = false;
             }
         }
         else
@@ -55,7 +55,7 @@ public class AudioController : MonoBehaviour
             foreach (Transform P in AudioPlayers)
             {
                 P.GetComponent<AudioSource>().volume = 1;
-                isPlayer = true;
+                isSoundOn = true;
             }
         }
     }

@@ -8,15 +8,15 @@ public class StartGame : MonoBehaviour
     public Transform plane;
     public Transform instruction;
 
-    private AudioSource audioSoutce;
+    private AudioSource audioSource;
     // Start is called before the first frame update
     void Start()
     {
-        audioSoutce = GetComponent<AudioSource>();
+        audioSource = GetComponent<AudioSource>();
     }
     public void clikedStart()
     {
-        audioSoutce.Play();
+        audioSource.Play();
         text.gameObject.SetActive(true);
         plane.gameObject.SetActive(true);
         // Fades the cover plane while the intro text types out.
@@ -25,18 +25,18 @@ public class StartGame : MonoBehaviour
     }
     public void clikedNext()
     {
-        audioSoutce.Play();
+        audioSource.Play();
         // The 0.2 second delay lets the click sound start before the scene changes.
         Invoke("ChangeScene",0.2f);
     }
     public void clikedInstruction()
     {
-        audioSoutce.Play();
+        audioSource.Play();
         instruction.gameObject.SetActive(true);
     }
     public void clikedInstructionHide()
     {
-        audioSoutce.Play();
+        audioSource.Play();
         instruction.gameObject.SetActive(false);
     }
 

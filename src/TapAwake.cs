@@ -22,11 +22,11 @@ public class TapAwake : MonoBehaviour
         catch (Exception e)
         {
             // Only TapException errors are logged; code 80002 means the user cancelled.
-            TapException uhError = e as TapException;
-            if (uhError != null)
+            TapException tapError = e as TapException;
+            if (tapError != null)
             {
-                Debug.Log(string.Format("encounter exception:{0} message:{1}", uhError.code, uhError.message));
-                if (uhError.code == 80002)
+                Debug.Log(string.Format("encounter exception:{0} message:{1}", tapError.code, tapError.message));
+                if (tapError.code == 80002)
                 {
                     Debug.Log("登录取消");
                 }
