@@ -42,13 +42,13 @@ public class Print : MonoBehaviour
                 text.text = words.Substring(0, ++idx);
                 if (idx >= words.Length)
                 {
-                    FinshPrint();
+                    FinishPrint();
                 }
             }
 
         }
     }
-    void FinshPrint()
+    void FinishPrint()
     {
         // Resets idx and timer so setting isPrint again replays the text from the start.
         isPrint = false;

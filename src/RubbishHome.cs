@@ -11,9 +11,9 @@ public class RubbishHome : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        StartCoroutine(Creat());
+        StartCoroutine(Create());
     }
-    IEnumerator Creat()
+    IEnumerator Create()
     {
         while (true)
         {

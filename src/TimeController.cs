@@ -15,10 +15,10 @@ public class TimeController : MonoBehaviour
     void Start()
     {
         audioSource = GetComponent<AudioSource>();
-        StartCoroutine(timeContro());
+        StartCoroutine(timeControl());
     }
 
-    IEnumerator timeContro()
+    IEnumerator timeControl()
     {
         // Counts down once a second, so the default 91 shows 90 first and reaches 0 after about 91
         // seconds.

@@ -40,13 +40,13 @@ public class gradualchange : MonoBehaviour
                 image.color = new Color(image.color.r,image.color.g,image.color.b,alpha);
                 if (alpha == 0)
                 {
-                    FinshChange();
+                    FinishChange();
                 }
             }
 
         }
     }
-    void FinshChange()
+    void FinishChange()
     {
         ischange = false;
         timer = 0;
