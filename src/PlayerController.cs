@@ -54,7 +54,6 @@ public class PlayerController : MonoBehaviour
         {
             nextX = 1.95f;
         }
-        Vector3 wantPos = new Vector3(nextX,transform.position.y,transform.position.z);
-        transform.position = wantPos;
+        transform.position = new Vector3(nextX,transform.position.y,transform.position.z);
     }
 }

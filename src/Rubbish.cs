@@ -44,6 +44,6 @@ public class Rubbish : MonoBehaviour
 
         }
         // Needs child 1 of "Canvas" to be the score Text.
-        Score.GetComponent<Text>().text = "Score" + GameObject.Find("Player").GetComponent<Player>().score.ToString();
+        Score.text = "Score" + GameObject.Find("Player").GetComponent<Player>().score.ToString();
     }
 }

@@ -16,7 +16,7 @@ public class TapAwake : MonoBehaviour
     {
         try
         {
-            AccessToken token = await TapLogin.Login();
+            await TapLogin.Login();
             Debug.Log("TapTap 登录成功");
         }
         catch (Exception e)
