@@ -21,8 +21,6 @@ namespace TapTap.Common
 
 namespace TapTap.Login
 {
-    public class AccessToken { }
-
     public class Profile
     {
         public string name;
@@ -43,15 +41,15 @@ namespace TapTap.Login
         }
 
         // TAPTAP_LOGIN=cancel stands for the user cancelling the sign-in.
-        public static Task<AccessToken> Login()
+        public static Task Login()
         {
             profile = null;
             if (Environment.GetEnvironmentVariable("TAPTAP_LOGIN") == "cancel")
             {
-                return Task.FromException<AccessToken>(new TapException(80002, "login cancelled"));
+                return Task.FromException(new TapException(80002, "login cancelled"));
             }
             profile = new Profile { name = Environment.UserName };
-            return Task.FromResult(new AccessToken());
+            return Task.CompletedTask;
         }
 
         public static Task<Profile> FetchProfile()
